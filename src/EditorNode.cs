@@ -1,0 +1,98 @@
+using UnityEngine;
+
+public class EditorNode : MonoBehaviour {
+
+    /// <summary>
+    /// Index of this node in EditorBoard.nodeList.
+    /// </summary>
+    public int position;
+
+    private bool active;
+    private EditorBoard gameBoard;
+    private bool selection;
+    public GameObject animPrefab;
+    GameObject animObject;
+
+    /// <summary>
+    /// Grid column and row of the node, copied into the exported node positions.
+    /// </summary>
+    public int n1;
+    public int n2;
+
+    void Start()
+    {
+    }
+
+    public void Init(int pos, EditorBoard board, bool selected)
+    {
+        position = pos;
+        gameBoard = board;
+        selection = selected;
+    }
+
+    public void SetActive(bool a, bool animateLoop = true)
+    {
+        active = a;
+        if (active)
+        {
+            // Any running animation is removed first, so a node never holds more than one.
+            if (animObject != null)
+            {
+                Destroy(animObject);
+                animObject = null;
+            }
+            if (animObject == null)
+            {
+                animObject = Instantiate(animPrefab, new Vector3(transform.position.x, transform.position.y, 1), Quaternion.identity);
+                animObject.transform.parent = transform;
+                // -1 loops the animation; 1 plays it once.
+                animObject.GetComponent<NodeAnimation>().StartAnim(animateLoop ? -1 : 1);
+            }
+        }
+        else
+        {
+            if (animObject != null)
+            {
+                Destroy(animObject);
+                animObject = null;
+            }
+        }
+    }
+
+    void OnMouseDown()
+    {
+        gameBoard.MouseEvent(EditorBoard.MouseEventType.Down, this);
+    }
+
+    void OnMouseUp()
+    {
+        gameBoard.MouseEvent(EditorBoard.MouseEventType.Up, this);
+    }
+
+    void OnMouseEnter()
+    {
+        gameBoard.MouseEvent(EditorBoard.MouseEventType.Entered, this);
+    }
+
+    public bool isSelected()
+    {
+        return selection;
+    }
+
+    public void setN1N2(int _n1, int _n2)
+    {
+        n1 = _n1;
+        n2 = _n2;
+    }
+
+    public int getN1()
+    {
+        return n1;
+    }
+
+    public int getN2()
+    {
+        return n2;
+    }
+
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class LevelGrid : MonoBehaviour
+{
+
+    public int width;
+    public int height;
+    public GameObject gridDummyNodes;
+
+    void Start()
+    {
+        // The loop body is empty, so this Start has no effect.
+        for (int i = 0; i < width; i++)
+        {
+            for (int j = 0; j < height; j++)
+            {
+
+            }
+        }
+    }
+}

@@ -1,0 +1,98 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public class MenuButton : MonoBehaviour {
+
+    public Transform canvas;
+
+    public void PlayBtn()
+    {
+        SoundManager.instance.PlaySound(SoundManager.Sound.ButtonPressed);
+        MyGameManager.instance.ChangeState(MyGameManager.State.Level);
+    }
+
+    public void RateUsBtn()
+    {
+        SoundManager.instance.PlaySound(SoundManager.Sound.ButtonPressed);
+        Application.OpenURL("market://details?id=com.mivozo.oneline");
+    }
+
+    public void ShareBtn()
+    {
+        SoundManager.instance.PlaySound(SoundManager.Sound.ButtonPressed);
+        // Builds an Android ACTION_SEND intent with plain text through JNI. This only works on an
+        // Android device.
+        using (AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent"))
+        using (AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent"))
+        {
+            // These using blocks dispose the intent references that the builder calls return,
+            // which keeps local JNI references from piling up.
+            using (intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND"))) { }
+            using (intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), "Awesome Puzzle Game. Download it from here: https://play.google.com/store/apps/details?id=com.mivozo.oneline")) { }
+            using (intentObject.Call<AndroidJavaObject>("setType", "text/plain")) { }
+
+            AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
+            currentActivity.Call("startActivity", intentObject);
+        }
+    }
+
+    public void ToggleSoundBtn()
+    {
+        SoundManager.instance.PlaySound(SoundManager.Sound.ButtonPressed);
+        // The sound preference is a 0/1 flag. A missing key reads as 0, so the first toggle turns
+        // sound on.
+        if (PlayerPrefs.GetInt("sound") == 1)
+        {
+            PlayerPrefs.SetInt("sound", 0);
+            SoundManager.instance.Stop();
+        }
+        else 
+        {
+            PlayerPrefs.SetInt("sound", 1);
+            SoundManager.instance.PlaySound(SoundManager.Sound.Background);
+        }
+
+        MenuManager.instance.UpdateMusicIcon();
+    }
+
+    public void ShopBtn() 
+    {
+        SoundManager.instance.PlaySound(SoundManager.Sound.ButtonPressed);
+        MyGameManager.instance.ChangeState(MyGameManager.State.Shop);
+    }
+
+    public void BackToLevel() 
+    {
+        SoundManager.instance.PlaySound(SoundManager.Sound.ButtonPressed);
+        MyGameManager.instance.ChangeState(MyGameManager.State.Level);
+    }
+
+    public void BackToMenu()
+    {
+        SoundManager.instance.PlaySound(SoundManager.Sound.ButtonPressed);
+        MyGameManager.instance.ChangeState(MyGameManager.State.MainMenu);
+    }
+
+    public void BackToLastState()
+    {
+        SoundManager.instance.PlaySound(SoundManager.Sound.ButtonPressed);
+        // Returns to whichever state MyGameManager recorded as the last one.
+        MyGameManager.instance.ChangeState(MyGameManager.instance.lastState);
+    }
+
+    public void InfoOkBtn()
+    {
+        SoundManager.instance.PlaySound(SoundManager.Sound.ButtonPressed);
+        canvas.transform.Find("InfoDialog").gameObject.SetActive(false);
+        canvas.transform.Find("InfoDialog/Body").gameObject.SetActive(false);
+        MenuManager.instance.HideInfoDialog();
+    }
+
+    public void LevelCompletedBtn()
+    {
+        SoundManager.instance.PlaySound(SoundManager.Sound.ButtonPressed);
+        MyGameManager.instance.ChangeState(MyGameManager.State.SelectGame);
+    }
+}

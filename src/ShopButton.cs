@@ -1,0 +1,19 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class ShopButton : MonoBehaviour {
+	public void FreeHints() {
+		// GameObject.Find only finds active objects, so the shop must be open when this button is
+		// pressed.
+		GameObject.Find("Shop").gameObject.SetActive(false);
+
+		if (AdManager.instance.rewardBasedVideo.IsLoaded())
+		{
+			AdManager.instance.ShowRewardAd();
+		}
+		else
+		{
+			MenuManager.instance.ShowInfoDialog("We're sorry, but there are no available video to show right now.Please try again later!");
+		}
+	}
+}
