@@ -99,6 +99,11 @@ public static class Scenes
     {
         var buttons = MenuButtons(Canvas(out _));
         Btn(buttons.canvas, "Back", buttons.BackToMenu);
+        foreach (var level in MyGameManager.instance.levels)
+        {
+            int number = level.Level;
+            Label(Btn(buttons.canvas, "Level_" + number, () => buttons.SelectLevelBtn(number)).transform, "Text", level.Name);
+        }
         Btn(buttons.canvas, "LevelCompleted", buttons.LevelCompletedBtn);
     }
 
@@ -106,6 +111,12 @@ public static class Scenes
     {
         var buttons = MenuButtons(Canvas(out _));
         Btn(buttons.canvas, "Back", buttons.BackToLevel);
+        int games = MyGameManager.instance.levels[MyGameManager.instance.currentLevel - 1].TotalGame;
+        for (int i = 1; i <= games; i++)
+        {
+            int number = i;
+            Btn(buttons.canvas, "Game_" + number, () => buttons.SelectGameBtn(number));
+        }
     }
 
     static void Shop()

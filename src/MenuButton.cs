@@ -90,6 +90,20 @@ public class MenuButton : MonoBehaviour {
         MenuManager.instance.HideInfoDialog();
     }
 
+    public void SelectLevelBtn(int level)
+    {
+        SoundManager.instance.PlaySound(SoundManager.Sound.ButtonPressed);
+        MyGameManager.instance.currentLevel = level;
+        MyGameManager.instance.ChangeState(MyGameManager.State.SelectGame);
+    }
+
+    public void SelectGameBtn(int game)
+    {
+        SoundManager.instance.PlaySound(SoundManager.Sound.ButtonPressed);
+        MyGameManager.instance.currentGame = game;
+        MyGameManager.instance.ChangeState(MyGameManager.State.Game);
+    }
+
     public void LevelCompletedBtn()
     {
         SoundManager.instance.PlaySound(SoundManager.Sound.ButtonPressed);

@@ -30,6 +30,15 @@ public class MenuTests : Play
     }
 
     [Fact]
+    public void PlayLevelAndGameOpenTheChosenGame()
+    {
+        Do("click Canvas/Play", "click Canvas/Level_2", "click Canvas/Game_1");
+        Assert.Equal("GameScene", EngineHost.Scene);
+        Assert.Contains("Levels/Level_2/Game_1", Output);
+        Assert.Equal("Level 2/1", TextAt("Canvas/GameUI/TopPanel/Level/Level"));
+    }
+
+    [Fact]
     public void FreeHintsWithoutAVideoApologisesAndOkHidesIt()
     {
         Do("click Canvas/Shop", "click Canvas/Shop/FreeHints");
