@@ -493,9 +493,6 @@ public class EditorBoard : MonoBehaviour {
             activeNode = null;
         }
         
-        // This removes a node count as well as an edge, so the exported header node count moves
-        // too.
-        nodeCount--;
         // Drops the last "n1,n2,w,d|" entry; at least 8 characters means at least one full entry.
         undoFromString();
     }
