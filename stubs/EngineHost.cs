@@ -19,7 +19,8 @@ namespace UnityEngine
         public static string Scene { get; private set; }
         public static int Loads { get; private set; }
 
-        internal static int hold, assets;
+        internal static int assets;
+        static int hold;
         internal static double now;
         internal static readonly string dataPath;
         internal static readonly List<GameObject> objects = new List<GameObject>();
@@ -67,7 +68,8 @@ namespace UnityEngine
             return blank;
         }
 
-        // Creates objects as a scene file would: Awake and OnEnable run once all of them exist.
+        // Creates objects as a scene file or Instantiate would: Awake and OnEnable run once all of
+        // them exist.
         public static void Build(Action build)
         {
             hold++;

@@ -44,9 +44,8 @@ namespace UnityEngine
         {
             var source = (GameObject)(Object)original;
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-            GameObject copy;
-            EngineHost.hold++;
-            try
+            GameObject copy = null;
+            EngineHost.Build(() =>
             {
                 copy = source.Clone(map);
                 foreach (var pair in map)
@@ -56,12 +55,7 @@ namespace UnityEngine
                 copy.name = source.name + "(Clone)";
                 copy.transform.parent = parent;
                 place?.Invoke(copy.transform);
-            }
-            finally
-            {
-                EngineHost.hold--;
-            }
-            EngineHost.Refresh(copy);
+            });
             return (T)(Object)copy;
         }
     }
