@@ -25,6 +25,10 @@ public class Board : MonoBehaviour
     /// side, so the pair can be traced in one direction only.
     /// </summary>
     private int[,] edge;
+    /// <summary>
+    /// True where edge[i, j] belongs to a one-way edge, whose pass leaves the reverse side alone.
+    /// </summary>
+    private bool[,] oneWay;
     private int boardWidth;
     private int boardHeight;
     private Node[] nodeList;
@@ -113,6 +117,7 @@ public class Board : MonoBehaviour
 					nodeList = new Node[numNode];
 					nodePos = new Vector3[numNode];
 					edge = new int[numNode, numNode];
+					oneWay = new bool[numNode, numNode];
 
 					boardWidth = int.Parse(parsRet[1]);
 					boardHeight = int.Parse(parsRet[2]);
@@ -149,10 +154,12 @@ public class Board : MonoBehaviour
 					// dir 1 allows start to end only, -1 end to start only, and 0 both.
 					if (dir == 0 || dir == 1) {
 						edge[istart, iend] = weight;
+						oneWay[istart, iend] = dir != 0;
 					}
 
 					if (dir == 0 || dir == -1) {
 						edge[iend, istart] = weight;
+						oneWay[iend, istart] = dir != 0;
 					}
 				}
 			}
@@ -249,9 +256,11 @@ public class Board : MonoBehaviour
                     edge[startNode.position, node.position] > 0)
                 {
                     edge[startNode.position, node.position] -= 1;
-                    // The reverse side is decremented as well; for a one-way edge that side starts
-                    // at zero and goes negative, and undo restores it.
-                    edge[node.position, startNode.position] -= 1;
+                    // A two-way edge spends the pass on the reverse side as well; a one-way edge
+                    // leaves it, since it may be a one-way edge of its own.
+                    if (!oneWay[startNode.position, node.position]) {
+                        edge[node.position, startNode.position] -= 1;
+                    }
                     totalWeight -= 1;
                     GameObject line = DrawLine(startNode, node);
                     // Shows how many passes this segment used, as the remaining count plus one.
@@ -368,7 +377,9 @@ public class Board : MonoBehaviour
         Destroy(e.gameObject);
 
         edge[istart,iend] += 1;
-        edge[iend,istart] += 1;
+        if (!oneWay[istart,iend]) {
+            edge[iend,istart] += 1;
+        }
         totalWeight += 1;
 
         if (activeNode != null) {
@@ -535,7 +546,9 @@ public class Board : MonoBehaviour
 
     void fillLine(Node endNode) {
         edge [startNode.position, endNode.position] -= 1;
-        edge [endNode.position, startNode.position] -= 1;
+        if (!oneWay [startNode.position, endNode.position]) {
+            edge [endNode.position, startNode.position] -= 1;
+        }
         totalWeight -= 1;
         GameObject line = DrawLine (startNode, endNode);
         line.GetComponent<Edge> ().UpdateWeight (edge [startNode.position, endNode.position] + 1);
@@ -575,7 +588,10 @@ public class Board : MonoBehaviour
                 hintIdx.Push(i);
 
                 edges[anPos, i] -= 1;
-                edges[i, anPos] -= 1;
+                if (!oneWay[anPos, i])
+                {
+                    edges[i, anPos] -= 1;
+                }
                 bool bRet = GetHint(i, numEdge - 1, edges);
                 if (bRet)
                 {
@@ -583,7 +599,10 @@ public class Board : MonoBehaviour
                 }
                 hintIdx.Pop();
                 edges[anPos, i] += 1;
-                edges[i, anPos] += 1;
+                if (!oneWay[anPos, i])
+                {
+                    edges[i, anPos] += 1;
+                }
             }
         }
 

@@ -21,6 +21,10 @@ public class Board2 : MonoBehaviour
     /// edge can still be traced in that direction.
     /// </summary>
     private int[,] edge;
+    /// <summary>
+    /// True where edge[i, j] belongs to a one-way edge, whose pass leaves the reverse entry alone.
+    /// </summary>
+    private bool[,] oneWay;
     private int boardWidth;
     private int boardHeight;
     private Node[] nodeList;
@@ -28,8 +32,8 @@ public class Board2 : MonoBehaviour
     private Node startNode;
     private Node activeNode;
     /// <summary>
-    /// Edges still left to trace. It starts at the number of edge records in the level, and the
-    /// level is won when it reaches zero.
+    /// Passes still left to trace. It starts at the sum of the level's edge weights, and the level
+    /// is won when it reaches zero.
     /// </summary>
     public int numEdges;
 
@@ -72,6 +76,13 @@ public class Board2 : MonoBehaviour
     // For test - set up a default test case
     void SetupDummy()
     {
+        // The test graph has five nodes, whatever the loaded level had.
+        numNode = 5;
+        nodeList = new Node[numNode];
+        nodePos = new Vector3[numNode];
+        edge = new int[numNode, numNode];
+        oneWay = new bool[numNode, numNode];
+
         // Each record is "source,dest,weight". The edges are stored in both directions.
         string _data = "0,1,1|0,2,1|1,3,1|2,3,1|1,4,1|3,4,1";
         string[] _edgeList;
@@ -103,10 +114,9 @@ public class Board2 : MonoBehaviour
         {
             for (int j = i + 1; j < numNode; j++)
             {
-                // Only the upper triangle is scanned, so each undirected pair is drawn once. A
-                // weight other than exactly 1, or an edge stored only as [j, i], gets no reference
-                // line.
-                if (edge[i, j] == 1)
+                // Only the upper triangle is scanned, so each pair is drawn once, whatever its
+                // weight and whichever way it may be traced.
+                if (edge[i, j] > 0 || edge[j, i] > 0)
                 {
                     DrawLine(nodeList[i], nodeList[j], true);
                 }
@@ -142,6 +152,7 @@ public class Board2 : MonoBehaviour
                     // The arrays are only allocated when the header has three fields. Otherwise
                     // the later lines index null arrays.
                     edge = new int[numNode, numNode];
+                    oneWay = new bool[numNode, numNode];
 
                     boardWidth = int.Parse(_inf[1]);
                     boardHeight = int.Parse(_inf[2]);
@@ -165,11 +176,10 @@ public class Board2 : MonoBehaviour
                 // Extract out edge path
                 string[] _edgeList = _lvlList[2].Split('|');
 
-                // Counts edge records, not weights. If an edge's weight is above 1, it can be
-                // traced more times than numEdges allows before the level ends.
-                numEdges = _edgeList.Length;
+                // Counts weights, not edge records, so an edge of weight 2 must be traced twice.
+                numEdges = 0;
 
-                Debug.Log("Edge Len - " + numEdges);
+                Debug.Log("Edge Len - " + _edgeList.Length);
 
                 for (int i = 0; i < _edgeList.Length; i++)
                 {
@@ -178,6 +188,7 @@ public class Board2 : MonoBehaviour
                     int dest = int.Parse(_edges[1]);
                     int weight = int.Parse(_edges[2]);
                     int dir = int.Parse(_edges[3]);
+                    numEdges += weight;
 
                     Debug.Log("" + source + ", " + dest + ", " + weight + ", " + dir);
                     // Forward writes only source to dest, and Backward writes only dest to source.
@@ -185,11 +196,13 @@ public class Board2 : MonoBehaviour
                     if (dir == (int)Direction.Forward || dir == (int)Direction.NoDir)
                     {
                         edge[source, dest] = weight;
+                        oneWay[source, dest] = dir != (int)Direction.NoDir;
                     }
 
                     if (dir == (int)Direction.Backward || dir == (int)Direction.NoDir)
                     {
                         edge[dest, source] = weight;
+                        oneWay[dest, source] = dir != (int)Direction.NoDir;
                     }
                 }
             }
@@ -205,7 +218,7 @@ public class Board2 : MonoBehaviour
     {
         levelCompleted = false;
         // One random colour is chosen per board, and every node shares it.
-        int colorIndex = (int)(UnityEngine.Random.value * colorList.Length);
+        int colorIndex = UnityEngine.Random.Range(0, colorList.Length);
         for (int i = 0; i < numNode; i++)
         {
             GameObject node = Instantiate(nodePrefab, nodePos[i], Quaternion.identity);
@@ -301,11 +314,11 @@ public class Board2 : MonoBehaviour
                     {
                         if (edge[startNode.position, node.position] > 0)
                         {
-                            // Both directions are decremented even for a directed edge. The
-                            // reverse entry of a one-way edge can therefore go negative, and it
-                            // can never be traced back.
+                            // A two-way edge spends the pass in both directions. A one-way edge
+                            // leaves the reverse entry, which may be a one-way edge of its own.
                             edge[startNode.position, node.position] -= 1;
-                            edge[node.position, startNode.position] -= 1;
+                            if (!oneWay[startNode.position, node.position])
+                                edge[node.position, startNode.position] -= 1;
                             edgeStack.Push(startNode.position);
                             edgeStack.Push(node.position);
 
@@ -412,8 +425,10 @@ public class Board2 : MonoBehaviour
             Destroy(child.gameObject);
         }
 
-        // Rebuilds from the built-in test graph, not from the loaded level. It does not clear
-        // edge, edgeStack or lineStack, and numEdges is taken from the test data.
+        // Rebuilds from the built-in test graph, not from the loaded level, with no move left to
+        // undo.
+        edgeStack.Clear();
+        lineStack.Clear();
         SetupDummy();
         SetupBoard();
         DrawRefEdges();
@@ -431,10 +446,10 @@ public class Board2 : MonoBehaviour
         int i = edgeStack.Pop();
         Destroy(lineStack.Pop());
 
-        // Gives back the tracing allowance on both directions, mirroring the decrement in
-        // MouseEvent.
+        // Gives back the tracing allowance, mirroring the decrement in MouseEvent.
         edge[i, j] += 1;
-        edge[j, i] += 1;
+        if (!oneWay[i, j])
+            edge[j, i] += 1;
         numEdges++;
 
         if (activeNode != null)

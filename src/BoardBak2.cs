@@ -15,6 +15,10 @@ public class BoardBak2 : MonoBehaviour
     private GameObject activeLine;
     private int numNode;
     private int[,] edge;
+    /// <summary>
+    /// True where edge[i, j] belongs to a one-way edge, whose pass leaves the reverse entry alone.
+    /// </summary>
+    private bool[,] oneWay;
     private int boardWidth;
     private int boardHeight;
     private Node[] nodeList;
@@ -53,6 +57,13 @@ public class BoardBak2 : MonoBehaviour
 
     private void SetupDummy()
     {
+        // The test graph has five nodes, whatever the loaded level had.
+        numNode = 5;
+        nodeList = new Node[numNode];
+        nodePos = new Vector3[numNode];
+        edge = new int[numNode, numNode];
+        oneWay = new bool[numNode, numNode];
+
         string data = "0,1,1|0,2,1|1,3,1|2,3,1|1,4,1|3,4,1";
         string[] edges = data.Split('|');
         // Counts edge entries, not weights, so a weight above one never lets the level complete.
@@ -77,8 +88,9 @@ public class BoardBak2 : MonoBehaviour
     {
         for (int i = 0; i < numNode; ++i) {
             for (int j = i+1; j < numNode; ++j) {
-                // Only weight 1 gets a grey reference line, and j > i draws each pair once.
-                if (edge[i, j] == 1) {
+                // Any weight or direction gets a grey reference line, and j > i draws each pair
+                // once.
+                if (edge[i, j] > 0 || edge[j, i] > 0) {
                     DrawLine(nodeList[i], nodeList[j], true);
                 }
             }
@@ -101,6 +113,7 @@ public class BoardBak2 : MonoBehaviour
                     nodeList = new Node[numNode];
                     nodePos = new Vector3[numNode];
                     edge = new int[numNode, numNode];
+                    oneWay = new bool[numNode, numNode];
 
                     boardWidth = int.Parse(parsRet[1]);
                     boardHeight = int.Parse(parsRet[2]);
@@ -115,21 +128,25 @@ public class BoardBak2 : MonoBehaviour
                 }
 
                 string[] edges = lines[2].Split('|');
-                numEdges = edges.Length;
-                Debug.Log("Edge Len - " + numEdges);
+                // Counts weights, not edge entries, so an edge of weight two is traced twice.
+                numEdges = 0;
+                Debug.Log("Edge Len - " + edges.Length);
                 for (int i = 0; i < edges.Length; ++i) {
                     string[] ends = edges[i].Split(',');
                     int istart = int.Parse (ends [0]);
                     int iend = int.Parse(ends[1]);
                     int weight = int.Parse(ends[2]);
                     int dir = int.Parse(ends[3]);
+                    numEdges += weight;
                     Debug.Log(string.Empty + istart + ", " + iend + ", " + weight + ", " + dir);
                     if (dir == 0 || dir == 1) {
                         edge[istart, iend] = weight;
+                        oneWay[istart, iend] = dir != 0;
                     }
 
                     if (dir == 0 || dir == -1) {
                         edge[iend, istart] = weight;
+                        oneWay[iend, istart] = dir != 0;
                     }
                 }
             }
@@ -141,9 +158,8 @@ public class BoardBak2 : MonoBehaviour
     private void SetupBoard()
     {
         levelCompleted = false;
-        // One random colour for all nodes; Random.value is in [0, 1], so an index equal to the
-        // length is possible when it is exactly 1.
-        int rnd = (int)(UnityEngine.Random.value * colorList.Length);
+        // One random colour for all nodes; the integer Random.Range excludes its max.
+        int rnd = UnityEngine.Random.Range(0, colorList.Length);
         
         for (int i = 0; i < numNode; ++i) {
             var obj = Instantiate(nodePrefab, nodePos[i], Quaternion.identity);
@@ -219,7 +235,11 @@ public class BoardBak2 : MonoBehaviour
                     edge[startNode.position, node.position] > 0)
                 {
                     edge[startNode.position, node.position] -= 1;
-                    edge[node.position, startNode.position] -= 1;
+                    // A one-way edge leaves the reverse entry, which may be a one-way edge of its
+                    // own.
+                    if (!oneWay[startNode.position, node.position]) {
+                        edge[node.position, startNode.position] -= 1;
+                    }
                     edgeStack.Push(startNode.position);
                     edgeStack.Push(node.position);
                     numEdges -= 1;
@@ -300,6 +320,9 @@ public class BoardBak2 : MonoBehaviour
             Destroy(child.gameObject);
         }
 
+        // No move of the old board is left to undo.
+        edgeStack.Clear();
+        lineStack.Clear();
         SetupDummy();
         SetupBoard();
         DrawRefEdges();
@@ -316,7 +339,9 @@ public class BoardBak2 : MonoBehaviour
         int istart = edgeStack.Pop();
         Destroy(lineStack.Pop());
         edge[istart,iend] += 1;
-        edge[iend,istart] += 1;
+        if (!oneWay[istart,iend]) {
+            edge[iend,istart] += 1;
+        }
         numEdges += 1;
 
         if (activeNode != null) {

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -32,6 +33,27 @@ public class GameTests : Play
         Assert.Empty(Traced());
         Drag(0, 1);
         Assert.Equal(new[] { "Edge_0_1" }, Traced());
+    }
+
+    [Fact]
+    public void OneWayEdgesBothWaysBetweenTwoNodesAreEachTracedAndHinted()
+    {
+        var dir = Path.Combine(Application.dataPath, "Resources", "Levels", "Level_9");
+        Directory.CreateDirectory(dir);
+        File.WriteAllText(Path.Combine(dir, "Game_1.txt"), BoardTests.OneWayBothWays);
+        try
+        {
+            Open(9, 1);
+            Do("middle", "click Canvas/InfoDialog/ConfirmHint(Clone)/Yes", "wait 5");
+            Assert.Equal(new[] { "Edge_3_2", "Edge_2_1", "Edge_1_0", "Edge_0_1" }, Traced());
+            Drag(1, 2);
+            Assert.Equal(5, Traced().Length);
+            Assert.True(Lit(3));
+        }
+        finally
+        {
+            Directory.Delete(dir, true);
+        }
     }
 
     [Fact]
