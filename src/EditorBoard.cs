@@ -67,9 +67,8 @@ public class EditorBoard : MonoBehaviour {
 
     private void Start () {
         nodeCount = 0;
-        // Random.value is in [0,1], so the product is normally 0..5; it can reach 6 only when
-        // value is exactly 1.
-        colorIdx = (int) (UnityEngine.Random.value * (colorList.Length));
+        // The integer Random.Range excludes its max, so the index is 0..5.
+        colorIdx = UnityEngine.Random.Range(0, colorList.Length);
         Ui = GetComponent<GameUi> ();
         edgeStack = new Stack<int> ();
         lineStack = new Stack<GameObject> ();

@@ -32,9 +32,11 @@ public class MenuButton : MonoBehaviour {
             using (intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), "Awesome Puzzle Game. Download it from here: https://play.google.com/store/apps/details?id=com.mivozo.oneline")) { }
             using (intentObject.Call<AndroidJavaObject>("setType", "text/plain")) { }
 
-            AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-            AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
-            currentActivity.Call("startActivity", intentObject);
+            using (AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+            using (AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity"))
+            {
+                currentActivity.Call("startActivity", intentObject);
+            }
         }
     }
 

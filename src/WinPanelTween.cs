@@ -8,6 +8,8 @@ public class WinPanelTween : MonoBehaviour
 {
     public GameObject effect;
     public GameObject glowObj;
+    // The star and glow loops never end, so they are killed when the panel hides.
+    Sequence starSeq, glowSeq;
 
     void OnEnable()
     {
@@ -23,7 +25,7 @@ public class WinPanelTween : MonoBehaviour
         textPanelTransform.localScale = new Vector3(0,0,1);
         effect.GetComponent<ParticleSystem>().Play();
 
-        Sequence seq = DOTween.Sequence();
+        Sequence seq = starSeq = DOTween.Sequence();
         seq.Append(starTransform.DOScale(1.3f, 1).SetEase(Ease.Linear));
         // Infinite yoyo loops pulse the star from its scale to 1.3 and back, one second each way.
         seq.Play().SetLoops(-1, LoopType.Yoyo);
@@ -40,6 +42,11 @@ public class WinPanelTween : MonoBehaviour
         }
 
     }
+    void OnDisable()
+    {
+        starSeq.Kill();
+        glowSeq.Kill();
+    }
     IEnumerator showAd(){
         yield return new WaitForSeconds(1);
         if (AdManager.instance.interstitial.IsLoaded())
@@ -50,7 +57,7 @@ public class WinPanelTween : MonoBehaviour
         }
     }
     void glow(GameObject img){
-        Sequence seq = DOTween.Sequence();
+        Sequence seq = glowSeq = DOTween.Sequence();
         seq.Append(img.transform.DORotate(new Vector3(0,0,1),0.27f,RotateMode.Fast).SetEase(Ease.Linear));
         seq.SetEase(Ease.Linear);
         // Incremental loops add each rotation on top of the last, so the glow keeps turning

@@ -115,6 +115,9 @@ public class GameTests : Play
         Do("wait 1.1", "click Canvas/WinPanel/Body/Close");
         Assert.False(Shown("Canvas/WinPanel"));
         Assert.False(Shown("Canvas/GameUI/Panel/Undo"));
+        var star = At("Canvas/WinPanel/Body/TopPanel/Star2").localScale;
+        Do("wait 0.5");
+        Assert.Equal(star, At("Canvas/WinPanel/Body/TopPanel/Star2").localScale);
         Do("click Canvas/GameUI/TopPanel/Panel/Back");
         Assert.Equal("SelectGame", EngineHost.Scene);
     }
