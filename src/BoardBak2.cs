@@ -66,7 +66,7 @@ public class BoardBak2 : MonoBehaviour
 
         string data = "0,1,1|0,2,1|1,3,1|2,3,1|1,4,1|3,4,1";
         string[] edges = data.Split('|');
-        // Counts edge entries, not weights, so a weight above one never lets the level complete.
+        // Counts edge entries, not weights; every weight in this graph is one, so the two agree.
         numEdges = edges.Length;
         for (int i = 0; i < edges.Length; ++i) {
             string[] ends = edges[i].Split(',');
