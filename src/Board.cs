@@ -411,7 +411,7 @@ public class Board : MonoBehaviour
         GameObject p = Ui.GetCanvas ().Find("InfoDialog").gameObject;
         GameObject confirm = Instantiate (Resources.Load<GameObject> ("Prefabs/ConfirmHint"), p.transform);
         if (MyGameManager.instance.totalHints <= 0) {
-            confirm.transform.Find ("Text").GetComponent<Text> ().text = "No hints available!";
+            confirm.transform.Find ("Text").GetComponent<Text> ().text = Constant.NO_HINTS_MESSAGE;
             confirm.transform.Find ("Yes").gameObject.SetActive(false);
             Transform t = confirm.transform.Find ("No");
             t.gameObject.GetComponent<Button> ().onClick.AddListener (() => {
@@ -505,8 +505,8 @@ public class Board : MonoBehaviour
         {
             int[] hintList = hintIdx.ToArray();
 
-            // Animates at most four steps; with 7 entries it covers indices 6 down to 3.
-            int dest = (hintList.Length > 4) ? hintList.Length - 4 : 0;
+            // Animates at most STEP_IN_HINTS steps; with 7 entries it covers indices 6 down to 3.
+            int dest = (hintList.Length > Constant.STEP_IN_HINTS) ? hintList.Length - Constant.STEP_IN_HINTS : 0;
 
             Vector3 startpos = nodeList[numActivePos].transform.position;
             // z of -2 draws the helper in front of nodes and edges.

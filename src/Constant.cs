@@ -8,7 +8,7 @@ public class Constant
     }
     public const int APP_BUILD_NUMBER = 1;
     
-    // For Splash Scene
+    // For Hint Animation
     public const int STEP_IN_HINTS=4;
     
     // For Radom Dialog

@@ -50,7 +50,7 @@ public class GameButton : MonoBehaviour
         canvas.Find("InfoDialog/Review").gameObject.SetActive(false);
         // Opens the Play Store page through the market scheme. The rated flag is stored, so
         // ProcessRateDialog never shows the prompt again.
-        Application.OpenURL("market://details?id=com.mivozo.oneline");
+        Application.OpenURL(Constant.PLAY_APP_LINK);
         PlayerPrefs.SetInt(MyGameManager.PlayerPrefKey.IsRated.ToString(), 1);
         MyGameManager.instance.isRated = 1;
     }
@@ -62,8 +62,8 @@ public class GameButton : MonoBehaviour
 
         // Sets the countdown back to 10, which postpones the prompt. It reappears once rateCount
         // drops back to zero.
-        PlayerPrefs.SetInt(MyGameManager.PlayerPrefKey.RateCount.ToString(), 10);
-        MyGameManager.instance.rateCount = 10;
+        PlayerPrefs.SetInt(MyGameManager.PlayerPrefKey.RateCount.ToString(), Constant.SHOW_RATE_DIALOG_AFTER_PALYED);
+        MyGameManager.instance.rateCount = Constant.SHOW_RATE_DIALOG_AFTER_PALYED;
 
         Debug.Log("Updated Rate Count : " + MyGameManager.instance.rateCount);
     }
@@ -85,7 +85,7 @@ public class GameButton : MonoBehaviour
         }
         else
         {
-            MenuManager.instance.ShowInfoDialog("We're sorry, but there are no available video to show right now.Please try again later!");
+            MenuManager.instance.ShowInfoDialog(Constant.NO_AD_MESSAGE);
         }
     }
 

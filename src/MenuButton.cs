@@ -15,7 +15,7 @@ public class MenuButton : MonoBehaviour {
     public void RateUsBtn()
     {
         SoundManager.instance.PlaySound(SoundManager.Sound.ButtonPressed);
-        Application.OpenURL("market://details?id=com.mivozo.oneline");
+        Application.OpenURL(Constant.PLAY_APP_LINK);
     }
 
     public void ShareBtn()
@@ -29,7 +29,7 @@ public class MenuButton : MonoBehaviour {
             // These using blocks dispose the intent references that the builder calls return,
             // which keeps local JNI references from piling up.
             using (intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND"))) { }
-            using (intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), "Awesome Puzzle Game. Download it from here: https://play.google.com/store/apps/details?id=com.mivozo.oneline")) { }
+            using (intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), Constant.GAME_SHARE_MESSAGE)) { }
             using (intentObject.Call<AndroidJavaObject>("setType", "text/plain")) { }
 
             using (AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))

@@ -13,7 +13,7 @@ public class ShopButton : MonoBehaviour {
 		}
 		else
 		{
-			MenuManager.instance.ShowInfoDialog("We're sorry, but there are no available video to show right now.Please try again later!");
+			MenuManager.instance.ShowInfoDialog(Constant.NO_AD_MESSAGE);
 		}
 	}
 }

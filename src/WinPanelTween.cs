@@ -53,7 +53,7 @@ public class WinPanelTween : MonoBehaviour
         {
             AdManager.instance.ShowInterstitial();
             AdManager.instance.ReloadInterstitial();
-            MyGameManager.instance.adCounter = 3;
+            MyGameManager.instance.adCounter = Constant.AD_AFTER_NUMBER_OF_GAME;
         }
     }
     void glow(GameObject img){
