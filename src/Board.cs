@@ -75,7 +75,7 @@ public class Board : MonoBehaviour
         Camera.main.transform.position = new Vector3((boardWidth - 1) / 2f, (boardHeight - 1) / 2f, -10f);
         // Sized so boardWidth + 1 units fit across the screen; a 5-wide board on a 0.5 aspect
         // gives 6 / 0.5 / 2 = 6.
-        Camera.main.orthographicSize = (boardWidth + 1) / ((float)Screen.width/(float)Screen.height) / 2f;
+        Camera.main.orthographicSize = (boardWidth + 1) / ((float)Screen.width/Screen.height) / 2f;
     }
 
     private void SetupDummy()
@@ -468,10 +468,9 @@ public class Board : MonoBehaviour
             // The search edits a copy, so the live matrix changes only through fillLine as the
             // animation plays.
             int[,] edgeSave = edge.Clone() as int[,];
-            int totalW = totalWeight;
 
             numActivePos = activeNode.position;
-            bGotSolution = GetHint(numActivePos, totalW, edgeSave);
+            bGotSolution = GetHint(numActivePos, totalWeight, edgeSave);
 
             if (!bGotSolution)
             {
@@ -484,14 +483,13 @@ public class Board : MonoBehaviour
             hintIdx.Clear();
 
             int[,] edgeSave = edge.Clone() as int[,];
-            int totalW = totalWeight;
 
             bGotSolution = false;
             numActivePos = -1;
 
             for (int i=0; i<numNode; ++i)
             {
-                bGotSolution = GetHint(i, totalW, edgeSave);
+                bGotSolution = GetHint(i, totalWeight, edgeSave);
                 if (bGotSolution)
                 {
                     numActivePos = i;

@@ -70,7 +70,7 @@ public class Board2 : MonoBehaviour
         // Sets the orthographic half-height so that the board width plus one unit of margin on
         // each side fits the screen width. For a width of 4 at a 0.5 aspect ratio, the size is (6
         // / 0.5) / 2 = 6.
-        Camera.main.orthographicSize = (((float)boardWidth + 2.0f) / ((float)Screen.width / (float)Screen.height)) / 2.0f;
+        Camera.main.orthographicSize = ((boardWidth + 2.0f) / ((float)Screen.width / Screen.height)) / 2.0f;
     }
 
     // For test - set up a default test case

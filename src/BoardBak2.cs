@@ -52,7 +52,7 @@ public class BoardBak2 : MonoBehaviour
     {
         Camera.main.transform.position = new Vector3((boardWidth - 1) / 2f, (boardHeight - 1) / 2f, -10f);
         // Leaves one extra unit of margin compared with Board.
-        Camera.main.orthographicSize = (boardWidth + 2) / ((float)Screen.width/(float)Screen.height) / 2f;
+        Camera.main.orthographicSize = (boardWidth + 2) / ((float)Screen.width/Screen.height) / 2f;
     }
 
     private void SetupDummy()

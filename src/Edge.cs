@@ -107,7 +107,7 @@ public class Edge : MonoBehaviour {
             // Last section of line drawing, only important if the connection has a direction
             if (dir != 0)
             {
-                GameObject direction = Instantiate(edgeDirection) as GameObject;
+                GameObject direction = Instantiate(edgeDirection);
                 direction.transform.parent = this.transform;
                 // The arrow sits at the midpoint of the edge with z = 0. Its parent is the edge
                 // object.

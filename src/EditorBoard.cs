@@ -104,7 +104,7 @@ public class EditorBoard : MonoBehaviour {
         Camera.main.transform.position = new Vector3((boardWidth - 1)/2f, (boardHeight - 1)/2f, -10);
         // Fits the width plus one node of margin each side; e.g. width 11 at 16:9 gives (13 /
         // 1.78) / 2 ≈ 3.66.
-        Camera.main.orthographicSize = ((boardWidth +2 ) / ((float)Screen.width/ (float)Screen.height) )/2;
+        Camera.main.orthographicSize = ((boardWidth +2 ) / ((float)Screen.width/ Screen.height) )/2;
     }
 
     private void SetupDummy () {
@@ -281,7 +281,7 @@ public class EditorBoard : MonoBehaviour {
         }
 
         if (startNode != null && activeLine != null && Input.GetMouseButton (0)) {
-            Vector2 mousePos = (Vector2) (Camera.main.ScreenToWorldPoint (Input.mousePosition));
+            Vector2 mousePos = Camera.main.ScreenToWorldPoint (Input.mousePosition);
             if (activeLine) {
                 // Point 0 stays at the start node and point 1 follows the cursor.
                 activeLine.GetComponent<LineRenderer> ().SetPosition (1, mousePos);
@@ -512,7 +512,6 @@ public class EditorBoard : MonoBehaviour {
         // The search spends edges as it goes, so it works on a copy and the board keeps its
         // counts.
         var tempEdge = (int [,])edge.Clone();
-        var tempNumEdges = numEdges;
 
         var isAvailable = false;
         int startOfHint = -1;
@@ -522,11 +521,11 @@ public class EditorBoard : MonoBehaviour {
         if (activeNode != null) {
             // start at hanging node
             startOfHint = activeNode.position;
-            isAvailable = GetHint(startOfHint, tempNumEdges, tempEdge);
+            isAvailable = GetHint(startOfHint, numEdges, tempEdge);
             
         } else {
             for (int i = 0; i < numNode; i++) {
-                isAvailable = GetHint (i, tempNumEdges, tempEdge);
+                isAvailable = GetHint (i, numEdges, tempEdge);
                 if (isAvailable){
                     startOfHint = i;
                     break;
