@@ -362,12 +362,12 @@ public class Board : MonoBehaviour
     }
 
     /// <summary>
-    /// fromHins lets the hint search undo moves while input is blocked; returns false when nothing
+    /// fromHint lets the hint search undo moves while input is blocked; returns false when nothing
     /// is left to undo.
     /// </summary>
-    private bool UndoMove(bool fromHins=false)
+    private bool UndoMove(bool fromHint=false)
     {
-        if (edgeStack.Count < 1 || (isShowingHint && !fromHins)) {
+        if (edgeStack.Count < 1 || (isShowingHint && !fromHint)) {
             return false;
         }
 

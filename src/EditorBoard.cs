@@ -224,7 +224,7 @@ public class EditorBoard : MonoBehaviour {
         GameObject dummyGroup = new GameObject ();
         dummyGroup.name = "DummyGroup";
         dummyGroup.transform.parent = transform;
-        int cc = 0;
+        int dotIndex = 0;
         for (int i = 0; i < boardWidth; ++i) {
             for (int j = 0; j < boardHeight; ++j) {
                 GameObject GO_SingleDot = Instantiate (nodePrefab, new Vector3 (i, j, 0), Quaternion.identity);
@@ -239,10 +239,10 @@ public class EditorBoard : MonoBehaviour {
                 GO_SingleDot.name = "DummyNode_" + i + "_" + j;
                 GO_SingleDot.transform.parent = dummyGroup.transform;
                 // Grid dots are numbered column by column: index = i * boardHeight + j.
-                nodeList[cc] = GO_SingleDot.GetComponentInChildren<EditorNode>();
-                nodeList[cc].Init (cc, this, false);
-                nodeList[cc].setN1N2(i, j);
-                cc++;
+                nodeList[dotIndex] = GO_SingleDot.GetComponentInChildren<EditorNode>();
+                nodeList[dotIndex].Init (dotIndex, this, false);
+                nodeList[dotIndex].setColumnRow(i, j);
+                dotIndex++;
             }
         }
 
@@ -388,8 +388,8 @@ public class EditorBoard : MonoBehaviour {
         nodeList[nodeCount].Init(nodeCount, this, true);
         // The placed node keeps the grid coordinates of the dot it was placed on; those are what
         // get exported.
-        nodeList[nodeCount].setN1N2(editorNode.getN1(), editorNode.getN2());
-        setPosOfNode(editorNode.getN1(), editorNode.getN2());
+        nodeList[nodeCount].setColumnRow(editorNode.getColumn(), editorNode.getRow());
+        setPosOfNode(editorNode.getColumn(), editorNode.getRow());
         nodeCount++;
     }
 
@@ -619,8 +619,8 @@ public class EditorBoard : MonoBehaviour {
         levelMeta = nodeCount + "|" + boardWidth + "|" + boardHeight;
     }
 
-    private void setPosOfNode (int startPos, int endPos) {
-        posOfNode += startPos + "," + endPos + "|";
+    private void setPosOfNode (int column, int row) {
+        posOfNode += column + "," + row + "|";
         Debug.Log(posOfNode);
     }
 

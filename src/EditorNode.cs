@@ -16,8 +16,8 @@ public class EditorNode : MonoBehaviour {
     /// <summary>
     /// Grid column and row of the node, copied into the exported node positions.
     /// </summary>
-    public int n1;
-    public int n2;
+    public int column;
+    public int row;
 
     void Start()
     {
@@ -79,20 +79,20 @@ public class EditorNode : MonoBehaviour {
         return selection;
     }
 
-    public void setN1N2(int _n1, int _n2)
+    public void setColumnRow(int _column, int _row)
     {
-        n1 = _n1;
-        n2 = _n2;
+        column = _column;
+        row = _row;
     }
 
-    public int getN1()
+    public int getColumn()
     {
-        return n1;
+        return column;
     }
 
-    public int getN2()
+    public int getRow()
     {
-        return n2;
+        return row;
     }
 
 }
