@@ -1,11 +1,5 @@
 public class Constant
 {
-    /// <summary>
-    /// Every member is const or static, so instances hold no state.
-    /// </summary>
-    public Constant()
-    {
-    }
     public const int APP_BUILD_NUMBER = 1;
     
     // For Hint Animation
@@ -34,15 +28,11 @@ public class Constant
     public const string AD_SUCCESS_MESSAGE = "Congratulation ! You have received 3 Hints. Best of luck!";
     public const string NO_AD_MESSAGE="We're sorry, but there are no available video to show right now.Please try again later!";
     public const string GAME_LOCKED_MESSAGE = "This game is locked. To unlock this game please complete previous one.";
-    /// <summary>
-    /// Same text as GAME_LOCKED_MESSAGE; editing one does not change the other.
-    /// </summary>
     public const string LEVEL_LOCKED_MESSAGE = "This game is locked. To unlock this game please complete previous one.";
     public const string NO_HINTS_MESSAGE = "No hints available!";
     
     /// <summary>
-    /// Each entry is a one-row, two-column grid. The field is static and not readonly, so any write
-    /// changes it for every reader.
+    /// Level and game of each tutorial, in the order of the Tutorial_N prefabs.
     /// </summary>
     public static int[][,] TUTORIAL=
     {
@@ -60,9 +50,6 @@ public class Constant
         }
     };
     
-    /// <summary>
-    /// Twelve phrases, so a valid index runs 0 to 11. The array is public and writable.
-    /// </summary>
     public static string[] WIN_MESSAGE= new string[] {
         "FASCINATING !",
         "INCREDIBLE !",

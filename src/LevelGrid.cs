@@ -9,7 +9,6 @@ public class LevelGrid : MonoBehaviour
 
     void Start()
     {
-        // The loop body is empty, so this Start has no effect.
         for (int i = 0; i < width; i++)
         {
             for (int j = 0; j < height; j++)
