@@ -255,12 +255,7 @@ public class Board : MonoBehaviour
                     startNode.position != node.position && 
                     edge[startNode.position, node.position] > 0)
                 {
-                    edge[startNode.position, node.position] -= 1;
-                    // A two-way edge spends the pass on the reverse side as well; a one-way edge
-                    // leaves it, since it may be a one-way edge of its own.
-                    if (!oneWay[startNode.position, node.position]) {
-                        edge[node.position, startNode.position] -= 1;
-                    }
+                    AddPasses(edge, startNode.position, node.position, -1);
                     totalWeight -= 1;
                     GameObject line = DrawLine(startNode, node);
                     // Shows how many passes this segment used, as the remaining count plus one.
@@ -376,10 +371,7 @@ public class Board : MonoBehaviour
         int iend = e.endNode.position;
         Destroy(e.gameObject);
 
-        edge[istart,iend] += 1;
-        if (!oneWay[istart,iend]) {
-            edge[iend,istart] += 1;
-        }
+        AddPasses(edge, istart, iend, 1);
         totalWeight += 1;
 
         if (activeNode != null) {
@@ -543,10 +535,7 @@ public class Board : MonoBehaviour
     }
 
     void fillLine(Node endNode) {
-        edge [startNode.position, endNode.position] -= 1;
-        if (!oneWay [startNode.position, endNode.position]) {
-            edge [endNode.position, startNode.position] -= 1;
-        }
+        AddPasses(edge, startNode.position, endNode.position, -1);
         totalWeight -= 1;
         GameObject line = DrawLine (startNode, endNode);
         line.GetComponent<Edge> ().UpdateWeight (edge [startNode.position, endNode.position] + 1);
@@ -585,26 +574,31 @@ public class Board : MonoBehaviour
             {
                 hintIdx.Push(i);
 
-                edges[anPos, i] -= 1;
-                if (!oneWay[anPos, i])
-                {
-                    edges[i, anPos] -= 1;
-                }
+                AddPasses(edges, anPos, i, -1);
                 bool bRet = GetHint(i, numEdge - 1, edges);
                 if (bRet)
                 {
                     return true;
                 }
                 hintIdx.Pop();
-                edges[anPos, i] += 1;
-                if (!oneWay[anPos, i])
-                {
-                    edges[i, anPos] += 1;
-                }
+                AddPasses(edges, anPos, i, 1);
             }
         }
 
         return false;
+    }
+
+    /// <summary>
+    /// Adds count passes from one node to the other. A two-way edge changes on the reverse side as
+    /// well; a one-way edge leaves it, since it may be a one-way edge of its own.
+    /// </summary>
+    private void AddPasses(int[,] edges, int from, int to, int count)
+    {
+        edges[from, to] += count;
+        if (!oneWay[from, to])
+        {
+            edges[to, from] += count;
+        }
     }
 
     private void setAnalyticsGameInfo(){
